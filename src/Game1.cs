@@ -462,8 +462,10 @@ namespace SmashGame
 
             playerScore = numberOfLevelsCompleted;
 
-            Guide.BeginShowKeyboardInput(PlayerIndex.One, "Please Enter Your Name:", " ", "", new AsyncCallback(OnEndShowKeyboardInput), null);
             highScores = new HighScores(errorFont);
+            highScores.getHighScores();
+
+            Guide.BeginShowKeyboardInput(PlayerIndex.One, "Please Enter Your Name:", " ", "", new AsyncCallback(OnEndShowKeyboardInput), null);
             
         }
 
@@ -479,6 +481,7 @@ namespace SmashGame
                 playerName = "NoName";
 
             highScores.addScore( playerName, playerScore );
+            highScores.storeBack();
         }
 
         

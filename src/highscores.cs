@@ -68,7 +68,6 @@ namespace SmashGame
 
                                     while (!streamReader.EndOfStream)
                                     {
-                                        temp = "";
                                         string tempLine = streamReader.ReadLine();
                                         if (foo)
                                         {
@@ -79,13 +78,13 @@ namespace SmashGame
                                         {
                                             tempScore = Convert.ToInt16(tempLine);
                                             foo = true;
-                                        }
 
-                                        scores[i] = tempScore;
-                                        names[i] = temp;
-                                        i++;
-                                        Console.WriteLine(temp);
-                                        Console.WriteLine(tempScore);
+                                            scores[i] = tempScore;
+                                            names[i] = temp;
+                                            i++;
+                                            Console.WriteLine(temp);
+                                            Console.WriteLine(tempScore);
+                                        }
                                     }
                                 }
                                 catch (Exception e)
@@ -110,7 +109,7 @@ namespace SmashGame
             {
                 using (IsolatedStorageFile isolatedStorageFile = IsolatedStorageFile.GetUserStoreForApplication())
                 {
-                    using (IsolatedStorageFileStream isolatedStorageFileStream = new IsolatedStorageFileStream(filename, FileMode.Open, isolatedStorageFile))
+                    using (IsolatedStorageFileStream isolatedStorageFileStream = new IsolatedStorageFileStream(filename, FileMode.Create, isolatedStorageFile))
                     {
                         using (StreamWriter streamWriter = new StreamWriter(isolatedStorageFileStream))
                         {
