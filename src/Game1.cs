@@ -425,6 +425,7 @@ namespace SmashGame
                 player.Initialize(playerTexture, playerPosition);
             else
                 player.Initialize(femalePlayerTexture, playerPosition);
+            spotToMove = false; //no target left over from the last game
 
 
             ceilingPosition = new Vector2(0, -440);
