@@ -1,6 +1,5 @@
 // Stand-in for the phone's touch screen: MonoGame's desktop TouchPanel is never fed, so this one
 // (same namespace, taken before MonoGame's, warning CS0436) turns the left mouse button into one touch.
-using Microsoft.Xna.Framework.Input;
 
 namespace Microsoft.Xna.Framework.Input.Touch
 {

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.IO.IsolatedStorage;
 using System.Reflection;
 using System.Threading;
 using Microsoft.Xna.Framework;
