@@ -406,7 +406,7 @@ namespace SmashGame
                 foreach (TouchLocation tl2 in touchCollection)
                     if (tl2.State == TouchLocationState.Pressed)
                     {
-                        moveToLocation.X = tl2.Position.X;
+                        moveToLocation.X = (tl2.Position.X - 37); //centered to where the finger is
                         moveToLocation.Y = tl2.Position.Y;
                         spotToMove = true;
                     }

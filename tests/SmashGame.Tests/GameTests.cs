@@ -161,7 +161,7 @@ namespace SmashGame.Tests
 
             for (int i = 0; i < 100; i++)
                 game.updatePlayer();
-            Assert.Equal(600, player.Position.X);
+            Assert.Equal(563, player.Position.X); //centred under the finger
         }
 
         [Theory]
