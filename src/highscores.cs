@@ -60,29 +60,28 @@ namespace SmashGame
                             {
                                 try
                                 {
-                                    string temp = "";
+                                    string name = "";
                                     int tempScore = 0;
-                                    int scoreOrName = -2;
-                                    bool foo = true;
+                                    bool readingName = true;
                                     int i = 0;
 
                                     while (!streamReader.EndOfStream)
                                     {
                                         string tempLine = streamReader.ReadLine();
-                                        if (foo)
+                                        if (readingName)
                                         {
-                                            temp = tempLine;
-                                            foo = false;
+                                            name = tempLine;
+                                            readingName = false;
                                         }
                                         else
                                         {
                                             tempScore = Convert.ToInt16(tempLine);
-                                            foo = true;
+                                            readingName = true;
 
                                             scores[i] = tempScore;
-                                            names[i] = temp;
+                                            names[i] = name;
                                             i++;
-                                            Console.WriteLine(temp);
+                                            Console.WriteLine(name);
                                             Console.WriteLine(tempScore);
                                         }
                                     }
