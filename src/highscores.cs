@@ -112,7 +112,7 @@ namespace SmashGame
                     {
                         using (StreamWriter streamWriter = new StreamWriter(isolatedStorageFileStream))
                         {
-                            for (int i = 0; i < 5; i++)
+                            for (int i = 0; i < numberOfHighScores; i++)
                             {
                                 if (newScore > scores[i]) //very simple sort, moves score down every time it is beaten
                                 {
@@ -140,7 +140,7 @@ namespace SmashGame
             {
                 newScore = score;
                 newName = name;
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < numberOfHighScores; i++)
                         {
                             if (newScore > scores[i]) //very simple sort, moves score down every time it is beaten
                             {
@@ -165,7 +165,7 @@ namespace SmashGame
 
             public void Draw(SpriteBatch spriteBatch, SpriteFont spriteFont)
             {
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < numberOfHighScores; i++)
                 {
                     spriteBatch.DrawString(spriteFont, names[i], new Vector2(Position.X, Position.Y + (i * 50)), Color.Red);
                     spriteBatch.DrawString(spriteFont, scores[i].ToString(), new Vector2(scorePosition.X, scorePosition.Y + (i * 50)), Color.Red);
